@@ -34,7 +34,7 @@ namespace UnityEngine
         {
             var toTarget = target - current;
             float distance = MathF.Sqrt(toTarget.sqrMagnitude);
-            return distance <= maxDistanceDelta || distance == 0 ? target : current + toTarget * (maxDistanceDelta / distance);
+            return distance <= maxDistanceDelta ? target : current + toTarget * (maxDistanceDelta / distance);
         }
     }
 
